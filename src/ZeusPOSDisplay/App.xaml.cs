@@ -109,10 +109,8 @@ namespace ZeusPOSDisplay
   ";
                         configSections = doc.CreateElement("configSections");
                         configSections.InnerXml = originalRegexConfigPath;
-                        // If there is no configProtectedData node, the reference is null and
-                        // InsertBefore appends the element at the end; configSections still has to
-                        // come first inside configuration for the file to load.
-                        node.InsertBefore(configSections, (XmlElement)node.SelectSingleNode("configProtectedData"));
+                        // configSections has to be the first child of configuration for the file to load.
+                        node.PrependChild(configSections);
 
                         XmlElement entityFramework = (XmlElement)node.SelectSingleNode("entityFramework");
                         if (entityFramework == null)

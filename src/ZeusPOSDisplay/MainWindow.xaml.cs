@@ -48,14 +48,13 @@ namespace ZeusPOSDisplay
         {
             try
             {
-                // Without aux displays the combo has no items, SelectedValue is null, and Start
-                // only shows a message.
-                if (cmbAuxDisplay.SelectedValue != null)
+                // Without aux displays the combo has no items; with nothing or the blank first
+                // entry chosen, Start only shows a message.
+                if (cmbAuxDisplay.SelectedIndex > 0)
                 {
                     Views.Display displayMenu = new Views.Display();
 
-                    // SelectedIndex is passed as-is, so selecting the blank first entry passes 0.
-                    // Display numbers start at 1.
+                    // SelectedIndex 1 to 4 is the display number.
                     displayMenu.kds_serverSettings = ZeusPOSBusiness.SystemSetup.ZeusPOSSettings.GetAuxDisplayServerSettings(cmbAuxDisplay.SelectedIndex);
                     displayMenu.Title = cmbAuxDisplay.SelectedValue.ToString();
 
@@ -281,7 +280,7 @@ namespace ZeusPOSDisplay
                         else
                         {
                             btnStart.IsEnabled = false;
-                            MessageBox.Show(string.Format(Properties.Resources.errorMgsVersionRequired, "5.1.7"));
+                            MessageBox.Show(string.Format(Properties.Resources.errorMgsVersionRequired, "5.1.6"));
                         }
 
                     }
@@ -440,9 +439,7 @@ namespace ZeusPOSDisplay
                 }
                 else
                 {
-                    // This message names "5.1.0", while Window_Loaded names "5.1.7" for the same
-                    // check, which passes at 51.6 or above.
-                    MessageBox.Show(string.Format(Properties.Resources.errorMgsVersionRequired, "5.1.0"));
+                    MessageBox.Show(string.Format(Properties.Resources.errorMgsVersionRequired, "5.1.6"));
                 }
             }
             catch (Exception ex)
@@ -453,16 +450,10 @@ namespace ZeusPOSDisplay
 
         public bool CheckZeusPOSVersion()
         {
-            // The version string has its dots stripped and is divided by 10, so "5.1.6" becomes
-            // 516 then 51.6, and "5.1.60" becomes 5160 then 516. The result depends on how many
-            // digits each part has, not on the numeric parts themselves.
-            double posVersion = 0;
-            // If parsing fails, posVersion stays 0 and the check returns false. A null Version or
-            // a null globalSettings throws instead.
-            Double.TryParse(App.globalSettings.SystemWideSettings.Version.Replace(".", ""), out posVersion);
-
-            posVersion /= 10;
-            if (posVersion >= 516.0)
+            // The POS's version is compared with 5.1.6 part by part. If it can't be read, the
+            // check returns false; a null globalSettings throws instead.
+            Version posVersion;
+            if (Version.TryParse(App.globalSettings.SystemWideSettings.Version, out posVersion) && posVersion >= new Version(5, 1, 6))
             {
                 return true;
             }
