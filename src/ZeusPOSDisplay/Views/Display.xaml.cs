@@ -63,7 +63,6 @@ namespace ZeusPOSDisplay.Views
             }
             catch (Exception ex)
             {
-                refreshTimer?.Stop();
                 MessageBox.Show(ErrorHelper.ErrorMessage(ex));
             }
         }
