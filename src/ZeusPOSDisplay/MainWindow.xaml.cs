@@ -493,7 +493,7 @@ namespace ZeusPOSDisplay
                             Type stylusLogicType = stylusLogic.GetType();
 
                             // Loop until there are no more devices to remove.
-                            for (int i = devices.Count + 1; i > 0; --i)
+                            for (int i = devices.Count; i > 0; --i)
                             {
                                 // Remove the first tablet device in the devices collection.
                                 stylusLogicType.InvokeMember("OnTabletRemoved",
