@@ -105,10 +105,10 @@ namespace ZeusPOSDisplay
                     XmlElement configSections = (XmlElement)node.SelectSingleNode("configSections");
                     if (configSections == null)
                     {
-                        var originalRegexConfigPath = @"<section name=""entityFramework"" type=""System.Data.Entity.Internal.ConfigFile.EntityFrameworkSection, EntityFramework, Version=6.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"" requirePermission=""false"" />
+                        var entityFrameworkSection = @"<section name=""entityFramework"" type=""System.Data.Entity.Internal.ConfigFile.EntityFrameworkSection, EntityFramework, Version=6.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089"" requirePermission=""false"" />
   ";
                         configSections = doc.CreateElement("configSections");
-                        configSections.InnerXml = originalRegexConfigPath;
+                        configSections.InnerXml = entityFrameworkSection;
                         // configSections has to be the first child of configuration for the file to load.
                         node.PrependChild(configSections);
 
