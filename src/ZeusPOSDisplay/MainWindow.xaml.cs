@@ -165,10 +165,9 @@ namespace ZeusPOSDisplay
                 }
 
 
-                List<string> filtered_fonts = new List<string>();
                 // Only fonts that have exactly one family name are listed, sorted by their source
                 // name.
-                filtered_fonts = Fonts.SystemFontFamilies.Where(f => f.FamilyNames.Count == 1).Select(f => f.Source).ToList();
+                List<string> filtered_fonts = Fonts.SystemFontFamilies.Where(f => f.FamilyNames.Count == 1).Select(f => f.Source).ToList();
                 filtered_fonts.Sort();
 
                 cmbFonts.ItemsSource = filtered_fonts;
@@ -304,9 +303,9 @@ namespace ZeusPOSDisplay
             try
             {
                 // To make the value aligned in 8 columns
-                if (((Xceed.Wpf.Toolkit.IntegerUpDown)updownLayout).Value == 7)
+                if (updownLayout.Value == 7)
                 {
-                    ((Xceed.Wpf.Toolkit.IntegerUpDown)updownLayout).Value = 8;
+                    updownLayout.Value = 8;
                 }
 
                 // Retrieves the actual ConnectionString for the EDMX.
